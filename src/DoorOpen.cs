@@ -1,4 +1,3 @@
-using UnityEngine.UIElements;
 using UnityEngine;
 
 public class DoorOpen : MonoBehaviour
