@@ -53,17 +53,20 @@ namespace UnityEngine
         {
             get
             {
-                float x = MathF.Asin(Math.Clamp(2 * (q.W * q.X - q.Y * q.Z), -1, 1));
-                float y = MathF.Atan2(2 * (q.X * q.Z + q.W * q.Y), 1 - 2 * (q.X * q.X + q.Y * q.Y));
+                // From the rotation matrix of y * x * z; looking straight up or down, z is taken as 0.
+                float m02 = 2 * (q.X * q.Z + q.W * q.Y), m22 = 1 - 2 * (q.X * q.X + q.Y * q.Y), cosX = MathF.Sqrt(m02 * m02 + m22 * m22);
+                float x = MathF.Atan2(2 * (q.W * q.X - q.Y * q.Z), cosX);
+                if (cosX < 1e-3f)
+                    return new Vector3(Degrees(x), Degrees(MathF.Atan2(2 * (q.W * q.Y - q.X * q.Z), 1 - 2 * (q.Y * q.Y + q.Z * q.Z))), 0);
                 float z = MathF.Atan2(2 * (q.X * q.Y + q.W * q.Z), 1 - 2 * (q.X * q.X + q.Z * q.Z));
-                return new Vector3(Degrees(x), Degrees(y), Degrees(z));
+                return new Vector3(Degrees(x), Degrees(MathF.Atan2(m02, m22)), Degrees(z));
             }
         }
 
         static float Degrees(float radians)
         {
             float d = MathF.Round(radians / Rad, 3) % 360;
-            return d < 0 ? d + 360 : d;
+            return d < 0 ? d + 360 : d + 0f;
         }
     }
 

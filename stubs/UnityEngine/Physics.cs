@@ -69,7 +69,7 @@ namespace UnityEngine
                 from body in colliders
                 where body.GetComponent<Rigidbody>() != null
                 from trigger in colliders
-                where trigger.isTrigger && Overlap(body, trigger)
+                where trigger.isTrigger && body.gameObject.activeInHierarchy && Overlap(body, trigger)
                 select (body, trigger));
             foreach (var (body, trigger) in overlaps.Except(inside)) Both("OnTriggerEnter", body, trigger);
             foreach (var (body, trigger) in inside.Except(overlaps)) Both("OnTriggerExit", body, trigger);
