@@ -187,8 +187,9 @@ public static class Game
         Wire(plate, "PP", plate.gameObject.AddComponent<Animator>());
         Wire(plate, "myDoor", Make("Door", -6, 1.5f, 9).AddComponent<Animator>());
 
-        Box(Make("Box", 6, 0.5f, -6), 1, 1, 1).tag = "box";
-        Find("Box").AddComponent<Rigidbody>();
+        var box = Box(Make("Box", 6, 0.5f, -6), 1, 1, 1);
+        box.tag = "box";
+        box.AddComponent<Rigidbody>();
 
         var finish = Box(Make("Finish", 0, 1, -8), 2, 2, 2, true);
         finish.AddComponent<FinishLevel>();
