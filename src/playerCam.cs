@@ -54,6 +54,8 @@ public class playerCam : MonoBehaviour
             Vector3 portalUp = teleportPlacer.transform.rotation * Vector3.forward;
             yRot = teleportPlacer.transform.eulerAngles.y;
             xRot = teleportPlacer.transform.eulerAngles.x;
+            // eulerAngles gives 0 to 360, so an upward pitch such as 270 becomes -90 before the clamp.
+            if(xRot > 180f) xRot -= 360f;
         }
     }
 

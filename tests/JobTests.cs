@@ -178,6 +178,15 @@ public class JobTests
     }
 
     [Fact]
+    public void ThePlayerComingUpOutOfAFloorPortalLooksUp()
+    {
+        Level();
+        Find("Ground").tag = "Wall";
+        Play("key Mouse0", "wait 1", "mouse 45 0", "mouse 0 -20", "key Mouse1", "wait 1", "mouse -45 0", "mouse 0 20", "key W 55", "wait 1");
+        Assert.Equal(270, At("Camera").eulerAngles.x, 1);
+    }
+
+    [Fact]
     public void ABoxGoesToTheOtherPlacerKeepingItsVelocity()
     {
         Level();
@@ -281,6 +290,10 @@ public class JobTests
     public void TheDigitFieldTakesOnlyDigits()
     {
         Assert.Contains("digits: 123 (caret 3)", Play("type digits 12a3"));
+        string text = "1234";
+        int caret = 2;
+        new TMP_DigitValidator().Validate(ref text, ref caret, '5');
+        Assert.Equal(("12534", 3), (text, caret));
     }
 
     [Fact]
