@@ -19,13 +19,13 @@ public class DoorOpen : MonoBehaviour
         if (other.CompareTag("Player") && boxed == false)
         {
             // Each Play restarts the named state on layer 0 from time 0.
-            myDoor.Play((DoorO), 0, 0.0f);
-            PP.Play((PresD), 0, 0.0f);
+            myDoor.Play(DoorO, 0, 0.0f);
+            PP.Play(PresD, 0, 0.0f);
         }
         else if (other.CompareTag("box"))
         {
-            myDoor.Play((DoorO), 0, 0.0f);
-            PP.Play((PresD), 0, 0.0f);
+            myDoor.Play(DoorO, 0, 0.0f);
+            PP.Play(PresD, 0, 0.0f);
             boxed = true;
         }
     }
@@ -34,13 +34,13 @@ public class DoorOpen : MonoBehaviour
     {
         if (other.CompareTag("Player") && boxed == false)
         {
-            myDoor.Play((DoorC), 0, 0.0f);
-            PP.Play((PresU), 0, 0.0f);
+            myDoor.Play(DoorC, 0, 0.0f);
+            PP.Play(PresU, 0, 0.0f);
         }
         else if (other.CompareTag("box"))
         {
-            myDoor.Play((DoorC), 0, 0.0f);
-            PP.Play((PresU), 0, 0.0f);
+            myDoor.Play(DoorC, 0, 0.0f);
+            PP.Play(PresU, 0, 0.0f);
             // Leaving box clears the flag, so a player still on the plate no longer holds the door
             // open.
             boxed = false;

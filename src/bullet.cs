@@ -36,9 +36,9 @@ public class bullet : MonoBehaviour
             // A normal mostly along x faces the portal by yaw of -90 or 90; otherwise z picks yaw,
             // so -1 gives 0 and +1 gives 180, and a y component tilts pitch by 90.
             if (System.Math.Abs(normal.x) > 0.5f)
-                PortalObject.transform.rotation = Quaternion.Euler((normal.y * 90), normal.x * -90, 0);
+                PortalObject.transform.rotation = Quaternion.Euler(normal.y * 90, normal.x * -90, 0);
             else
-                PortalObject.transform.rotation = Quaternion.Euler((normal.y * 90), (normal.z + 1) * 90, 0);
+                PortalObject.transform.rotation = Quaternion.Euler(normal.y * 90, (normal.z + 1) * 90, 0);
 
             InvisiblePortal.SetActive(false);
             float portalScale = 0.1f;
@@ -51,9 +51,9 @@ public class bullet : MonoBehaviour
             PortalObject2.transform.position = InvisiblePortal.transform.position;
 
             if (System.Math.Abs(normal.x) > 0.5f)
-                PortalObject2.transform.rotation = Quaternion.Euler((normal.y * 90), normal.x * -90, 0);
+                PortalObject2.transform.rotation = Quaternion.Euler(normal.y * 90, normal.x * -90, 0);
             else
-                PortalObject2.transform.rotation = Quaternion.Euler((normal.y * 90), (normal.z + 1) * 90, 0);
+                PortalObject2.transform.rotation = Quaternion.Euler(normal.y * 90, (normal.z + 1) * 90, 0);
 
             InvisiblePortal.SetActive(false);
             PortalUIColor.BlueUI = true;

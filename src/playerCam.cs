@@ -51,7 +51,6 @@ public class playerCam : MonoBehaviour
         if(teleporting == true)
         {
             teleporting = false;
-            Vector3 portalUp = teleportPlacer.transform.rotation * Vector3.forward;
             yRot = teleportPlacer.transform.eulerAngles.y;
             xRot = teleportPlacer.transform.eulerAngles.x;
             // eulerAngles gives 0 to 360, so an upward pitch such as 270 becomes -90 before the clamp.
