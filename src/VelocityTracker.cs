@@ -14,11 +14,11 @@ public class VelocityTracker : MonoBehaviour
     void Update()
     {
         //Keeps the velocityTracker orientation to the center of its parent object
-        transform.rotation = Quaternion.Euler(0, 0, 0);
+        transform.rotation = Quaternion.identity;
 
         //Gets the velocity value and normalizes it, then converts it into a direction an transform a diustance away from its parent's center position
         Vector3 playerVelocityDirection = Player.GetComponent<Rigidbody>().velocity.normalized;
-        Vector3 parentPosition = transform.parent.transform.position;
+        Vector3 parentPosition = transform.parent.position;
         // Places the tracker one unit from its parent along the travel direction; at zero velocity
         // it sits on the parent.
         transform.position = playerVelocityDirection + parentPosition;
